@@ -96,7 +96,8 @@ public class ApiTests
         Assert.Equal(["Nurse"], Values(list, "clientName"));
         Assert.Equal(["Door"], Values(list, "areaItemName"));
         await Call(HttpMethod.Delete, "client-node/" + node);
-        Assert.Equal(["Nurse"], Values(await Get("client-node"), "clientName"));
+        await Call(HttpMethod.Delete, "area/" + hall);
+        Assert.Equal([null], Values(await Get("client-node"), "areaName"));
     }
 
     [Fact]
@@ -124,6 +125,7 @@ public class ApiTests
         await Call(HttpMethod.Put, "area/" + hall, new { Name = "Yard" }, AreaGrant, HttpStatusCode.Forbidden);
         await Call(HttpMethod.Delete, "area/" + hall, grants: AreaGrant, expected: HttpStatusCode.Forbidden);
         await Call(HttpMethod.Get, "area-item/all-list", grants: "", expected: HttpStatusCode.Forbidden);
+        await Call(HttpMethod.Get, "area-item/" + hall, grants: "", expected: HttpStatusCode.Forbidden);
         await Call(HttpMethod.Get, "client", grants: AreaGrant, expected: HttpStatusCode.Forbidden);
         await Call(HttpMethod.Get, "record/" + Guid.NewGuid(), expected: HttpStatusCode.NotFound);
     }

@@ -23,9 +23,11 @@ namespace Zalvotia.Ics.PersonnelMonitoring.Areas
 
 
         /// <summary>
-        /// Permission names that the base checks before listing, creating, updating and deleting;
-        /// items reuse the area permissions rather than having their own.
+        /// Permission names that the base checks before reading, listing, creating, updating and
+        /// deleting; items reuse the area permissions rather than having their own.
         /// </summary>
+        protected override string GetPolicyName { get; set; }
+            = "PersonnelMonitoring.PersonnelMonitoringArea";
         protected override string GetListPolicyName { get; set; }
             = "PersonnelMonitoring.PersonnelMonitoringArea";
         protected override string CreatePolicyName { get; set; }

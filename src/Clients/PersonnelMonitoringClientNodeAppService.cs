@@ -59,15 +59,15 @@ namespace Zalvotia.Ics.PersonnelMonitoring.Clients
 
             // Each name costs a separate repository lookup, so one device DTO means three extra
             // queries; each name field is set only when its lookup returns an entity.
-            var client = await _clientRepository.GetAsync(dto.ClientId).ConfigureAwait(false);
+            var client = await _clientRepository.FindAsync(x => x.Id == dto.ClientId).ConfigureAwait(false);
             if (client != null)
                 dto.ClientName = client.Name;
 
-            var area = await _areaRepository.GetAsync(dto.AreaId).ConfigureAwait(false);
+            var area = await _areaRepository.FindAsync(x => x.Id == dto.AreaId).ConfigureAwait(false);
             if (area != null)
                 dto.AreaName = area.Name;
 
-            var areaItem = await _areaItemRepository.GetAsync(dto.AreaItemId).ConfigureAwait(false);
+            var areaItem = await _areaItemRepository.FindAsync(x => x.Id == dto.AreaItemId).ConfigureAwait(false);
             if (areaItem != null)
                 dto.AreaItemName = areaItem.Name;
 
