@@ -9,6 +9,7 @@ using Zalvotia.Ics.PersonnelMonitoring.Areas.Dtos;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 using Volo.Abp.Domain.Repositories;
 
@@ -65,7 +66,7 @@ namespace Zalvotia.Ics.PersonnelMonitoring.Areas
             return query.WhereIf(input.AreaId.HasValue, x => x.AreaId == input.AreaId);
         }
 
-        public async Task<Volo.Abp.Application.Dtos.ListResultDto<PersonnelMonitoringAreaItemDto>> GetAllListAsync()
+        public async Task<ListResultDto<PersonnelMonitoringAreaItemDto>> GetAllListAsync()
         {
             // This method does not go through the base list path, so the permission is checked
             // here before any data is loaded.
@@ -73,7 +74,7 @@ namespace Zalvotia.Ics.PersonnelMonitoring.Areas
 
             // Loads every item with no filter or paging.
             var query = await _repository.GetListAsync().ConfigureAwait(false);
-            return new Volo.Abp.Application.Dtos.ListResultDto<PersonnelMonitoringAreaItemDto>(await MapToGetListOutputDtosAsync(query).ConfigureAwait(false));
+            return new ListResultDto<PersonnelMonitoringAreaItemDto>(await MapToGetListOutputDtosAsync(query).ConfigureAwait(false));
         }
     }
 }
