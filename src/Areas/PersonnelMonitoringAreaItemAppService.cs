@@ -73,8 +73,8 @@ namespace Zalvotia.Ics.PersonnelMonitoring.Areas
             await CheckGetListPolicyAsync().ConfigureAwait(false);
 
             // Loads every item with no filter or paging.
-            var query = await _repository.GetListAsync().ConfigureAwait(false);
-            return new ListResultDto<PersonnelMonitoringAreaItemDto>(await MapToGetListOutputDtosAsync(query).ConfigureAwait(false));
+            var items = await _repository.GetListAsync().ConfigureAwait(false);
+            return new ListResultDto<PersonnelMonitoringAreaItemDto>(await MapToGetListOutputDtosAsync(items).ConfigureAwait(false));
         }
     }
 }
